@@ -1,3 +1,6 @@
+using System.Windows.Forms;
+using ExamClient.Logging;
+
 namespace ExamClient
 {
     public class ReplaceUpdateFile
@@ -8,6 +11,11 @@ namespace ExamClient
         /// </summary>
         public static void ReplaceAutoUpdateFile()
         {
+            string updateFile = Application.StartupPath + "\\Update\\AutoUpdate.exe";
+            if (FileHelper.FileExists(updateFile))
+            {
+                FileHelper.MoveFile(updateFile, Application.StartupPath, "AutoUpdate.exe");
+            }
         }
 
     }

@@ -27,6 +27,9 @@ namespace Question
             // The connection is held only between HoldConnect and ReleaseConnect, and each call
             // opens and releases its own.
             sData.HoldConnect();
+            DataTable dt = null;
+            sData.GetDataTable(sqlString, ref dt);
+            hasCount = Convert.ToInt32(dt.Rows[0][0]);
             sData.ReleaseConnect();
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -38,6 +41,13 @@ namespace Question
                              +"Select @@IDentity";
             SqlData sData = new SqlData(conString);
             sData.HoldConnect();
+            sData.AddParameter("@Subjectname", csi.Subjectname);
+            sData.AddParameter("@Subject", csi.Subject);
+            sData.AddParameter("@Content", csi.Content);
+            sData.AddParameter("@Answer", csi.Answer);
+            DataTable dt = null;
+            sData.GetDataTable(sqlString, ref dt);
+            csi.index = Convert.ToInt16(dt.Rows[0][0]);
             sData.ReleaseConnect();
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -78,6 +88,7 @@ namespace Question
             SqlData sData = new SqlData(conString);
             sData.HoldConnect();
             DataTable dt = null;
+            sData.AddParameter("@index", csIndex);
             sData.GetDataTable(sqlString, ref dt);
             if (dt != null && dt.Rows.Count > 0)
             {

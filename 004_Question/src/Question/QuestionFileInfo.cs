@@ -11,6 +11,12 @@ using xsCopy = System.Int16[];
 namespace Question
 {
     /// <summary>
+    /// 题目文件信息
+    /// </summary>
+    public class QuestionFileInfo
+    {
+    }
+    /// <summary>
     /// 题目导入事件
     /// </summary>
     public class BeforeInportQuestionEvent : EventArgs

@@ -9,6 +9,11 @@ using ExamClient.Typing;
 using ExamClient.Examing;
 using ExamClient.SafeControl;
 using System.Threading;
+using System.Data;
+using System.Text;
+using Microsoft.Win32;
+using DataAccessLayer;
+using ExamClient.Logging;
 
 namespace ExamClient.Bootstrap
 {
@@ -44,6 +49,9 @@ namespace ExamClient.Bootstrap
         private static SafeControlThread safeControl;
         private static Thread answerControlThread;
         private static AnswerControlThread answerControl;
+        public static List<StudentQuestion> StudentQuestions;
+        public static Student.StudentInfo CurrentStudent;
+        private static FileStream instanceLock;
 
         [DllImport("user32.dll", CharSet = CharSet.Auto)]
         static extern int ShowWindow(IntPtr hwnd, int nCmdShow);
@@ -104,13 +112,38 @@ namespace ExamClient.Bootstrap
             return true;
         }
 
+        /// <summary>
+        /// True when another instance of this program is already running: that instance holds the
+        /// lock on ExamClient.lock in the temp folder until it ends.
+        /// </summary>
         private static bool PerformSelfCheck()
         {
-            return true;
+            instanceLock = new FileStream(Path.Combine(Path.GetTempPath(), "ExamClient.lock"), FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
+            try
+            {
+                instanceLock.Lock(0, 1);
+                return false;
+            }
+            catch (IOException)
+            {
+                return true;
+            }
         }
 
+        /// <summary>
+        /// Registers this program for ExamClient:// links.
+        /// </summary>
         public static void RegisterProtocolHandler()
         {
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey("Software\\Classes\\ExamClient"))
+            {
+                key.SetValue("", "URL:ExamClient Protocol");
+                key.SetValue("URL Protocol", "");
+                using (RegistryKey command = key.CreateSubKey("shell\\open\\command"))
+                {
+                    command.SetValue("", "\"" + Application.ExecutablePath + "\" \"%1\"");
+                }
+            }
         }
 
         public static void InitializeDefaults()
@@ -477,18 +510,45 @@ namespace ExamClient.Bootstrap
 
         private static void OnUnhandledException(object sender, UnhandledExceptionEventArgs e)
         {
+            WriteErrorLog(Application.StartupPath + "\\terriblerror.log", e.ExceptionObject.ToString());
         }
 
+        /// <summary>
+        /// Reads ExamClient://type=exam&amp;username=…&amp;examid=… (the pairs after "://" or "?") into
+        /// LaunchArguments, values URL-decoded.
+        /// </summary>
         private static void ParseLaunchArguments(string argument)
         {
+            string query = argument.TrimEnd('/');
+            int start = query.IndexOf("://");
+            if (start >= 0)
+            {
+                query = query.Substring(start + 3);
+            }
+            start = query.IndexOf('?');
+            if (start >= 0)
+            {
+                query = query.Substring(start + 1);
+            }
+            foreach (string pair in query.Split('&'))
+            {
+                string[] keyValue = pair.Split(new char[] { '=' }, 2);
+                if (keyValue.Length == 2)
+                {
+                    LaunchArguments[keyValue[0]] = Uri.UnescapeDataString(keyValue[1]);
+                }
+            }
         }
 
         private static void WriteErrorLog(string path, string message)
         {
+            byte[] line = Encoding.UTF8.GetBytes(string.Format("[{0:yyyy-MM-dd HH:mm:ss}] {1}\r\n", DateTime.Now, message));
+            FileHelper.AppendBytesToFile(Path.GetDirectoryName(path), Path.GetFileName(path), line);
         }
 
         public static void WriteOperationLog(string message)
         {
+            WriteErrorLog(LogDirectory, message);
         }
 
         private static void TrackProcesses()
@@ -496,9 +556,42 @@ namespace ExamClient.Bootstrap
             
         }
 
+        /// <summary>
+        /// Asks for the student number until one of a student is given; Cancel gives false.
+        /// </summary>
         private static bool RequestLogin()
         {
-            return true;
+            while (true)
+            {
+                string number;
+                using (Form dialog = new Form())
+                {
+                    TextBox numberBox = new TextBox { Location = new System.Drawing.Point(70, 20), Width = 190 };
+                    Button okButton = new Button { Text = "登录", DialogResult = DialogResult.OK, Location = new System.Drawing.Point(70, 55) };
+                    Button cancelButton = new Button { Text = "取消", DialogResult = DialogResult.Cancel, Location = new System.Drawing.Point(185, 55) };
+                    dialog.Controls.AddRange(new Control[] { new Label { Text = "学号：", Location = new System.Drawing.Point(15, 23), AutoSize = true }, numberBox, okButton, cancelButton });
+                    dialog.Text = "考生登录";
+                    dialog.AcceptButton = okButton;
+                    dialog.CancelButton = cancelButton;
+                    dialog.FormBorderStyle = FormBorderStyle.FixedDialog;
+                    dialog.StartPosition = FormStartPosition.CenterScreen;
+                    dialog.ClientSize = new System.Drawing.Size(280, 95);
+                    if (dialog.ShowDialog() != DialogResult.OK)
+                    {
+                        return false;
+                    }
+                    number = numberBox.Text.Trim();
+                }
+                DataTable dt = ServerClient.Query("Select Name from Student where StudentNumber=@StudentNumber", "@StudentNumber", number);
+                if (dt.Rows.Count > 0)
+                {
+                    CurrentStudent = new Student.StudentInfo();
+                    CurrentStudent.StudentNumber = LoginInfo.StudentNumber = number;
+                    CurrentStudent.Name = dt.Rows[0]["Name"] as string;
+                    return true;
+                }
+                MessageBox.Show("学号为空或不存在，请重新输入！", "登录", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+            }
         }
 
         /// <summary>
@@ -507,29 +600,85 @@ namespace ExamClient.Bootstrap
         private static bool LoadExam(out bool firstLoad, out bool mainExamLoaded, ref ExamMainForm viewForm)
         {
             firstLoad = true;
-            mainExamLoaded = true;
+            mainExamLoaded = false;
+            DataTable dt = ServerClient.Query("Select es.* from ExamStudent es join ExamSolution s on s.ID=es.SolutionID"
+                + " where es.SolutionID=@SolutionID And es.StudentNumber=@StudentNumber", "@SolutionID", LoginInfo.ExamSolution, "@StudentNumber", LoginInfo.StudentNumber);
+            if (dt.Rows.Count == 0)
+            {
+                return false;
+            }
+            DataRow row = dt.Rows[0];
+            firstLoad = row["StartTime"] == DBNull.Value;
+            AnswerCard.DenyIP = row["DenyIP"] as string;
+            AnswerCard.DenyMac = row["DenyMac"] as string;
+            AnswerCard.DenyHost = row["DenyHost"] as string;
+            mainExamLoaded = LoadQuestions("SolutionID", LoginInfo.ExamSolution);
             return true;
         }
 
         private static bool LoadPracticeQuestion()
         {
-            return true;
+            return LoadQuestions("ID", PracticeQuestionId);
         }
 
+        /// <summary>
+        /// Fills StudentQuestions with the questions whose column holds id; true when there is one.
+        /// </summary>
+        private static bool LoadQuestions(string column, Guid id)
+        {
+            StudentQuestions.Clear();
+            foreach (DataRow row in ServerClient.Query("Select * from Question where " + column + "=@ID Order By Title", "@ID", id).Rows)
+            {
+                StudentQuestion question = new StudentQuestion();
+                question.ID = (Guid)row["ID"];
+                question.Title = row["Title"] as string;
+                question.Content = row["Content"] as string;
+                question.TimeLimit = row["TimeLimit"] as int? ?? 0;
+                StudentQuestions.Add(question);
+            }
+            return StudentQuestions.Count > 0;
+        }
+
+        /// <summary>
+        /// Starts the safety checks that the exam switches on; a practice has none.
+        /// </summary>
         private static void StartControlThreads()
         {
+            safeControl = new SafeControlThread();
+            answerControl = new AnswerControlThread();
+            if (IsExamLaunch)
+            {
+                DataRow row = ServerClient.Query("Select * from ExamSolution where ID=@ID", "@ID", LoginInfo.ExamSolution).Rows[0];
+                safeControl.CheckShare = true.Equals(row["CheckShare"]);
+                safeControl.CheckUSB = true.Equals(row["CheckUSB"]);
+                safeControl.CheckSoft = true.Equals(row["CheckSoft"]);
+                answerControl.CheckForbid = true.Equals(row["CheckForbid"]);
+            }
+            AnswerCard.IP = safeControl.GetIPAddress();
+            safeControlThread = new Thread(safeControl.CheckSafe);
+            safeControlThread.IsBackground = true;
+            safeControlThread.Start();
+            answerControlThread = new Thread(answerControl.CheckAnswerSafe);
+            answerControlThread.IsBackground = true;
+            answerControlThread.Start();
         }
 
         public static void StopControlThreads()
         {
+            safeControl.StopThread = true;
+            answerControl.StopThread = true;
         }
 
         public static void CloseResources()
         {
+            OperationLogStream?.Close();
+            BackupLogStream?.Close();
         }
 
         private static void CleanupAfterExam()
         {
+            StopControlThreads();
+            CloseResources();
         }
 
         /// <summary>
@@ -560,14 +709,52 @@ namespace ExamClient.Bootstrap
             return true;
         }
 
+        /// <summary>
+        /// Hands the questions to the form. An exam records the student's start time on its first
+        /// load and answers from the recorded one.
+        /// </summary>
         private static bool LoadSolution(bool firstLoad, bool mainExamLoaded, ref ExamMainForm viewForm)
         {
+            if (!mainExamLoaded)
+            {
+                MessageBox.Show("考试中没有试题！", "试题状态", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                return false;
+            }
+            string title = PracticeLabel;
+            if (IsExamLaunch)
+            {
+                object[] student = { "@SolutionID", LoginInfo.ExamSolution, "@StudentNumber", LoginInfo.StudentNumber, "@StartTime", DateTime.Now };
+                string where = " where es.SolutionID=@SolutionID And es.StudentNumber=@StudentNumber";
+                if (firstLoad)
+                {
+                    ServerClient.Query("Update ExamStudent es set StartTime=@StartTime" + where, student);
+                }
+                DataRow row = ServerClient.Query("Select s.Name, es.StartTime from ExamStudent es join ExamSolution s on s.ID=es.SolutionID" + where, student).Rows[0];
+                LoginInfo.StartTime = (DateTime)row["StartTime"];
+                title = row["Name"] as string;
+            }
+            viewForm.ShowQuestions(string.Format("{0} - {1} {2}", title, CurrentStudent.StudentNumber, CurrentStudent.Name), StudentQuestions);
             return true;
         }
 
+        /// <summary>
+        /// Takes the exam database's connection string from the settings and tries it once.
+        /// </summary>
         private static bool ConnectToServer()
         {
-            return true;
+            ServerConfig.InfoConnString = Properties.Settings.Default.InfoConnString;
+            try
+            {
+                SqlData sData = new SqlData(ServerConfig.InfoConnString);
+                sData.HoldConnect();
+                sData.ReleaseConnect();
+                return true;
+            }
+            catch (Exception exception)
+            {
+                MessageBox.Show("无法连接考试服务器：" + exception.Message, "连接失败", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                return false;
+            }
         }
 
         public static void ResumeExam()
@@ -575,12 +762,33 @@ namespace ExamClient.Bootstrap
 
         }
 
+        /// <summary>
+        /// Ends every running process whose name is on ProhibitedProcessNames.
+        /// </summary>
         private static void PrepareExamEnvironment()
         {
+            foreach (Process process in Process.GetProcesses())
+            {
+                if (ProhibitedProcessNames.Contains(process.ProcessName + ".exe"))
+                {
+                    KillProcess(process);
+                }
+            }
+            ServerClient.WriteLog("考试环境准备完成");
         }
 
         public static void KillProcess(Process process)
         {
+            string name = process.ProcessName;
+            try
+            {
+                process.Kill();
+                ServerClient.WriteLog("结束进程：" + name);
+            }
+            catch (Exception exception)
+            {
+                ServerClient.WriteLog("结束进程失败：" + name + "，" + exception.Message);
+            }
         }
 
     }

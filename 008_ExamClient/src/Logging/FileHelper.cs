@@ -1,3 +1,5 @@
+using System.IO;
+
 namespace ExamClient.Logging
 {
 	/// <summary>
@@ -8,6 +10,7 @@ namespace ExamClient.Logging
 	{
 		public static void CreateDirectory(string path)
 		{
+			Directory.CreateDirectory(path);
 		}
 
 		private static bool IsPathValid(string path)
@@ -17,7 +20,7 @@ namespace ExamClient.Logging
 
 		public static bool FileExists(string path)
 		{
-			return true;
+			return File.Exists(path);
 		}
 
 		/// <summary>
@@ -30,14 +33,24 @@ namespace ExamClient.Logging
 
 		public static void AppendBytesToFile(string directory, string fileName, byte[] data)
 		{
+			using (FileStream stream = new FileStream(Path.Combine(directory, fileName), FileMode.Append, FileAccess.Write, FileShare.ReadWrite))
+			{
+				stream.Write(data, 0, data.Length);
+			}
 		}
 
 		public static void CopyFile(string sourcePath, string targetDirectory, string fileName)
 		{
 		}
 
+		/// <summary>
+		/// Replaces the file of that name in targetDirectory.
+		/// </summary>
 		public static void MoveFile(string sourcePath, string targetDirectory, string fileName)
 		{
+			string targetPath = Path.Combine(targetDirectory, fileName);
+			File.Delete(targetPath);
+			File.Move(sourcePath, targetPath);
 		}
 
 		public static void WriteTextToFile(string path, string text)

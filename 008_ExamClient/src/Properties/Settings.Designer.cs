@@ -17,5 +17,13 @@ namespace ExamClient.Properties {
         public Settings()
         {
         }
+
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("Host=localhost;Username=examclient;Password=examclient;Database=examclient")]
+        public string InfoConnString {
+            get {
+                return ((string)(this["InfoConnString"]));
+            }
+        }
     }
 }

@@ -20,6 +20,7 @@ namespace ExamClient.Typing
 
         public TypingForm()
         {
+            this.InitializeComponent();
         }
 
         #region Form 自定义属性
@@ -30,7 +31,7 @@ namespace ExamClient.Typing
         public string TestContent
         {
             // TestContent can only be set, so the test text is input only.
-            set { }
+            set { this.typingCode.TestContent = value; }
         }
 
         /// <summary>
@@ -38,8 +39,8 @@ namespace ExamClient.Typing
         /// </summary>
         public string TypingContent
         {
-            get { return null; }
-            set { }
+            get { return this.typingCode.TypingContent; }
+            set { this.typingCode.TypingContent = value; }
         }
 
         /// <summary>
@@ -49,8 +50,8 @@ namespace ExamClient.Typing
         {
             // SecondCount is the countdown in seconds, and Second is the elapsed time in seconds.
             // The two are kept separately.
-            get { return 0; }
-            set { }
+            get { return this.typingCode.SecondCount; }
+            set { this.typingCode.SecondCount = value; }
         }
 
         /// <summary>
@@ -58,8 +59,8 @@ namespace ExamClient.Typing
         /// </summary>
         public int Second
         {
-            get { return 0; }
-            set { }
+            get { return this.typingCode.Second; }
+            set { this.typingCode.Second = value; }
         }
 
         /// <summary>
@@ -69,8 +70,8 @@ namespace ExamClient.Typing
         {
             // Rate and Speed are whole numbers, so any fractional accuracy or speed is lost when
             // stored.
-            get { return 0; }
-            set { }
+            get { return this.typingCode.Rate; }
+            set { this.typingCode.Rate = value; }
         }
 
         /// <summary>
@@ -78,8 +79,8 @@ namespace ExamClient.Typing
         /// </summary>
         public int Speed
         {
-            get { return 0; }
-            set { }
+            get { return this.typingCode.Speed; }
+            set { this.typingCode.Speed = value; }
         }
 
         /// <summary>
@@ -87,7 +88,7 @@ namespace ExamClient.Typing
         /// </summary>
         public string dFontName
         {
-            set { }
+            set { this.typingCode.dFontName = value; }
         }
 
         /// <summary>
@@ -96,6 +97,9 @@ namespace ExamClient.Typing
         /// </summary>
         private void UpdateTypingResult(int passRate, int typingSpeed, int interveneTime)
         {
+            this.labelRate.Text = "正确率：" + passRate + "%";
+            this.labelSpeed.Text = "速度：" + typingSpeed + " 字/分";
+            this.labelTime.Text = "用时：" + interveneTime + " 秒";
         }
 
         #endregion
@@ -104,10 +108,18 @@ namespace ExamClient.Typing
 
         private void TypingForm_Load(object sender, EventArgs e)
         {
+            this.typingCode.ShowTypingContent();
+        }
+
+        private void typingCode_TypingInfoEvent(int typed, int errors, int seconds, int speed)
+        {
+            this.UpdateTypingResult(this.typingCode.Rate, speed, seconds);
         }
 
         private void linkLabelHelp_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
+            MessageBox.Show("鼠标移到文字上后照灰色文字输入，输入的文字以蓝色显示，退格删去最后一个字，但已计的对错不变。\r\n"
+                + "时间到或输满全文时结束：速度为每分钟输对的字数，正确率为输对的字占所输字数的百分比。", "帮助");
         }
 
         #endregion
@@ -118,6 +130,11 @@ namespace ExamClient.Typing
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            if (disposing && (this.components != null))
+            {
+                this.components.Dispose();
+            }
+            base.Dispose(disposing);
         }
 
         #region Windows 窗体设计器生成的代码
@@ -128,6 +145,47 @@ namespace ExamClient.Typing
         /// </summary>
         private void InitializeComponent()
         {
+            this.components = new System.ComponentModel.Container();
+            this.typingCode = new TypingCode();
+            this.labelSpeed = new System.Windows.Forms.Label();
+            this.labelRate = new System.Windows.Forms.Label();
+            this.labelTime = new System.Windows.Forms.Label();
+            this.linkLabelHelp = new System.Windows.Forms.LinkLabel();
+            this.SuspendLayout();
+            this.typingCode.Location = new System.Drawing.Point(12, 12);
+            this.typingCode.Name = "typingCode";
+            this.typingCode.Size = new System.Drawing.Size(576, 260);
+            this.typingCode.TypingInfoEvent += new TypingInfoEventHandler(this.typingCode_TypingInfoEvent);
+            this.labelSpeed.Location = new System.Drawing.Point(12, 285);
+            this.labelSpeed.Name = "labelSpeed";
+            this.labelSpeed.Size = new System.Drawing.Size(180, 23);
+            this.labelSpeed.Text = "速度：";
+            this.labelRate.Location = new System.Drawing.Point(200, 285);
+            this.labelRate.Name = "labelRate";
+            this.labelRate.Size = new System.Drawing.Size(180, 23);
+            this.labelRate.Text = "正确率：";
+            this.labelTime.Location = new System.Drawing.Point(388, 285);
+            this.labelTime.Name = "labelTime";
+            this.labelTime.Size = new System.Drawing.Size(180, 23);
+            this.labelTime.Text = "用时：";
+            this.linkLabelHelp.Location = new System.Drawing.Point(12, 315);
+            this.linkLabelHelp.Name = "linkLabelHelp";
+            this.linkLabelHelp.Size = new System.Drawing.Size(100, 23);
+            this.linkLabelHelp.Text = "帮助";
+            this.linkLabelHelp.LinkClicked += new LinkLabelLinkClickedEventHandler(this.linkLabelHelp_LinkClicked);
+            this.ClientSize = new System.Drawing.Size(600, 350);
+            this.Controls.Add(this.typingCode);
+            this.Controls.Add(this.labelSpeed);
+            this.Controls.Add(this.labelRate);
+            this.Controls.Add(this.labelTime);
+            this.Controls.Add(this.linkLabelHelp);
+            this.FormBorderStyle = FormBorderStyle.FixedDialog;
+            this.MaximizeBox = false;
+            this.Name = "TypingForm";
+            this.StartPosition = FormStartPosition.CenterParent;
+            this.Text = "打字测试";
+            this.Load += new EventHandler(this.TypingForm_Load);
+            this.ResumeLayout(false);
         }
 
         #endregion

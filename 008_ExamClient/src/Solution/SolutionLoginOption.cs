@@ -1,0 +1,6 @@
+namespace ExamClient.Solution
+{
+    public enum SolutionLoginOption
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace ExamClient.Student
+{
+    public class StudentInfo
+    {
+        public string StudentNumber;
+        public string Name;
+    }
+}
