@@ -39,6 +39,7 @@ namespace ExamClient.Tests
                     second.Kill();
                 }
                 Assert.True(ended);
+                Assert.Equal(0, second.ExitCode);
             }
         }
 
