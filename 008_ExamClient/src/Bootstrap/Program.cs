@@ -601,13 +601,11 @@ namespace ExamClient.Bootstrap
         {
             firstLoad = true;
             mainExamLoaded = false;
-            DataTable dt = ServerClient.Query("Select es.* from ExamStudent es join ExamSolution s on s.ID=es.SolutionID"
-                + " where es.SolutionID=@SolutionID And es.StudentNumber=@StudentNumber", "@SolutionID", LoginInfo.ExamSolution, "@StudentNumber", LoginInfo.StudentNumber);
-            if (dt.Rows.Count == 0)
+            DataRow row = ServerClient.ExamStudentRow();
+            if (row == null)
             {
                 return false;
             }
-            DataRow row = dt.Rows[0];
             firstLoad = row["StartTime"] == DBNull.Value;
             AnswerCard.DenyIP = row["DenyIP"] as string;
             AnswerCard.DenyMac = row["DenyMac"] as string;
@@ -648,7 +646,7 @@ namespace ExamClient.Bootstrap
             answerControl = new AnswerControlThread();
             if (IsExamLaunch)
             {
-                DataRow row = ServerClient.Query("Select * from ExamSolution where ID=@ID", "@ID", LoginInfo.ExamSolution).Rows[0];
+                DataRow row = ServerClient.ExamStudentRow();
                 safeControl.CheckShare = true.Equals(row["CheckShare"]);
                 safeControl.CheckUSB = true.Equals(row["CheckUSB"]);
                 safeControl.CheckSoft = true.Equals(row["CheckSoft"]);
@@ -723,13 +721,12 @@ namespace ExamClient.Bootstrap
             string title = PracticeLabel;
             if (IsExamLaunch)
             {
-                object[] student = { "@SolutionID", LoginInfo.ExamSolution, "@StudentNumber", LoginInfo.StudentNumber, "@StartTime", DateTime.Now };
-                string where = " where es.SolutionID=@SolutionID And es.StudentNumber=@StudentNumber";
                 if (firstLoad)
                 {
-                    ServerClient.Query("Update ExamStudent es set StartTime=@StartTime" + where, student);
+                    ServerClient.Query("Update ExamStudent set StartTime=@StartTime where SolutionID=@SolutionID And StudentNumber=@StudentNumber",
+                        "@StartTime", DateTime.Now, "@SolutionID", LoginInfo.ExamSolution, "@StudentNumber", LoginInfo.StudentNumber);
                 }
-                DataRow row = ServerClient.Query("Select s.Name, es.StartTime from ExamStudent es join ExamSolution s on s.ID=es.SolutionID" + where, student).Rows[0];
+                DataRow row = ServerClient.ExamStudentRow();
                 LoginInfo.StartTime = (DateTime)row["StartTime"];
                 title = row["Name"] as string;
             }

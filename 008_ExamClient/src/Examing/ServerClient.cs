@@ -36,6 +36,17 @@ namespace ExamClient.Examing
         }
 
         /// <summary>
+        /// The logged-in student's row for LoginInfo.ExamSolution, with the exam's own columns;
+        /// null when either is not found.
+        /// </summary>
+        internal static DataRow ExamStudentRow()
+        {
+            DataTable dt = Query("Select * from ExamStudent es join ExamSolution s on s.ID=es.SolutionID"
+                + " where es.SolutionID=@SolutionID And es.StudentNumber=@StudentNumber", "@SolutionID", LoginInfo.ExamSolution, "@StudentNumber", LoginInfo.StudentNumber);
+            return dt.Rows.Count > 0 ? dt.Rows[0] : null;
+        }
+
+        /// <summary>
         /// True when LoginInfo.ExamSolution is one of them; events gets the names of the others.
         /// </summary>
         public static bool CheckExamAssigned(ref List<string> events)
