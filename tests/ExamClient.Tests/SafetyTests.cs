@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Net;
+using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using ExamClient.SafeControl;
@@ -40,6 +41,7 @@ namespace ExamClient.Tests
         [Fact]
         public void MacIsDenied()
         {
+            Assert.NotEqual("", safe.GetMacAddress());
             AnswerCard.DenyMac = safe.GetMacAddress().ToUpper();
             Assert.False(safe.CheckLoaclMacSuccess(ref no, ref yes));
             Assert.Equal("Mac已禁用", no);
@@ -66,6 +68,14 @@ namespace ExamClient.Tests
             AnswerCard.IP = "";
             Assert.False(safe.CheckLoaclHostSuccess(ref no, ref yes));
             Assert.Equal("未获取到主机名", no);
+        }
+
+        [Fact]
+        public void RemovableDriveCheckRunsThrough()
+        {
+            // A notice already made is hidden rather than shown, so a removable drive opens no dialog.
+            typeof(SafeControlThread).GetField("usbNotice", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(safe, new USBNotice());
+            Assert.True(safe.CloseRemovableUSB());
         }
 
         /// <summary>
