@@ -22,12 +22,15 @@ namespace ExamClient.Tests
         }
 
         [Fact]
-        public void IPIsDeniedWithItsMac()
+        public void IPOrMacIsDenied()
         {
             AnswerCard.DenyIP = safe.GetIPAddress().ToUpper();
-            AnswerCard.DenyMac = safe.GetMacAddress().ToUpper();
             Assert.False(safe.CheckLoaclIPSuccess(ref no, ref yes));
             Assert.Equal("IP或Mac已禁用", no);
+
+            AnswerCard.DenyIP = "DENIED";
+            AnswerCard.DenyMac = safe.GetMacAddress().ToUpper();
+            Assert.False(safe.CheckLoaclIPSuccess(ref no, ref yes));
 
             AnswerCard.DenyMac = "DENIED";
             Assert.True(safe.CheckLoaclIPSuccess(ref no, ref yes));

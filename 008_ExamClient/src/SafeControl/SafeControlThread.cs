@@ -82,7 +82,7 @@ namespace ExamClient.SafeControl
 
         /// <summary>
         /// The local IP and MAC are trimmed and upper-cased, but the deny values are compared as
-        /// stored, so those must be upper case. A denial needs both the IP and the MAC to match.
+        /// stored, so those must be upper case. Either the IP or the MAC matching is a denial.
         /// </summary>
         public bool CheckLoaclIPSuccess(ref string NoIPXml, ref string YesIPXml)
         {
@@ -94,7 +94,7 @@ namespace ExamClient.SafeControl
                 return false;
             }
             string str2 = this.GetIPAddress();
-            if ((AnswerCard.DenyIP == str2.Trim().ToUpper()) && (AnswerCard.DenyMac == this.GetMacAddress().Trim().ToUpper()))
+            if ((AnswerCard.DenyIP == str2.Trim().ToUpper()) || (AnswerCard.DenyMac == this.GetMacAddress().Trim().ToUpper()))
             {
                 NoIPXml = "IP或Mac已禁用";
                 return false;
@@ -245,6 +245,7 @@ namespace ExamClient.SafeControl
                 {
                     this.usbNotice = new USBNotice();
                     this.usbNotice.ShowDialog();
+                    this.usbNotice.Dispose();
                 }
                 else
                 {
