@@ -35,6 +35,8 @@ namespace ExamClient.Typing
         [DllImport("Imm32.dll")]
         private static extern IntPtr ImmAssociateContext(IntPtr hWnd, IntPtr hIMC);
         [DllImport("Imm32.dll")]
+        private static extern bool ImmReleaseContext(IntPtr hWnd, IntPtr hIMC);
+        [DllImport("Imm32.dll")]
         private static extern int ImmGetCompositionString(IntPtr hIMC, int dwIndex, StringBuilder lpBuf, int dwBufLen);
         [DllImport("user32.dll")]
         private static extern bool CreateCaret(IntPtr hWnd, IntPtr hBitmap, int nWidth, int nHeight);
@@ -156,6 +158,7 @@ namespace ExamClient.Typing
         {
             set
             {
+                this.contentFont.Dispose();
                 this.contentFont = new Font(value, 15f);
                 if (this.finished)
                 {
@@ -233,6 +236,7 @@ namespace ExamClient.Typing
                 graphics = this.CreateGraphics();
             }
             this.contentHeight = graphics.MeasureString(m, this.contentFont, this.pictureBox.Width).Height;
+            graphics.Dispose();
         }
 
         private void DrawTypingContent(Graphics m)
@@ -336,11 +340,13 @@ namespace ExamClient.Typing
 
         protected override void WndProc(ref System.Windows.Forms.Message m)
         {
-            // WM_IME_SETCONTEXT: keeps the context handle, then detaches the IME from the window.
+            // WM_IME_SETCONTEXT: keeps the context handle associated with the window, so the IME
+            // composes into it.
             if (m.Msg == 0x281)
             {
                 this.imeContext = ImmGetContext(m.HWnd);
-                ImmAssociateContext(m.HWnd, IntPtr.Zero);
+                ImmAssociateContext(m.HWnd, this.imeContext);
+                ImmReleaseContext(m.HWnd, this.imeContext);
             }
             // WM_IME_COMPOSITION: reads the result string (GCS_RESULTSTR) and types each of its
             // characters. Returning before base.WndProc keeps the default handler from turning the
@@ -356,6 +362,7 @@ namespace ExamClient.Typing
                     {
                         str2 = lpBuf.ToString(0, lpBuf.Length);
                     }
+                    ImmReleaseContext(m.HWnd, this.imeContext);
                 }
                 if (str2 != null)
                 {
