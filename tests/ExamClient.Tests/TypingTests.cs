@@ -99,6 +99,14 @@ namespace ExamClient.Tests
         }
 
         [Fact]
+        public void DisposingTheFormReleasesItsControl()
+        {
+            Start("ab", 0);
+            form.Dispose();
+            Assert.True(code.IsDisposed);
+        }
+
+        [Fact]
         public void ZeroSecondsMeansNoTimeLimit()
         {
             Start("abc", 0);

@@ -125,8 +125,7 @@ namespace ExamClient.Typing
         #endregion
 
         /// <summary>
-        /// The overridden Dispose is where the components container would be released along with
-        /// the form.
+        /// The overridden Dispose releases the components container along with the form.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
