@@ -383,6 +383,8 @@ namespace ExamClient.Bootstrap
                                         //当前时间作为试题作答的开始时间
                                         LoginInfo.StartTime = DateTime.Now;
                                         examLoaded = done;
+                                        // A failed load still ends the loop, as for an exam.
+                                        done = true;
                                     }
                                     else
                                     {
