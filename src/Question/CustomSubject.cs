@@ -6,9 +6,6 @@ using System.Runtime.CompilerServices;
 using DataAccessLayer;
 using Encryption;
 using System.Data.SqlClient;
-using bCopy = System.Byte[];
-using jlCopy = System.Int64[];
-using xsCopy = System.Int16[];
 namespace Question
 {
     /// <summary>

@@ -7,10 +7,6 @@ using System.Runtime.CompilerServices;
 using Encryption;
 using DataAccessLayer;
 using System.Data.SqlClient;
-using bCopy = System.Byte[];
-using jlCopy = System.Int64[];
-using xsCopy = System.Int16[];
-using SClientT = System.Type;
 namespace Question
 {
     /// <summary>

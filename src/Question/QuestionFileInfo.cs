@@ -4,9 +4,6 @@ using System.Windows.Forms;
 using System.Runtime.CompilerServices;
 using DataAccessLayer;
 using Encryption;
-using bCopy = System.Byte[];
-using jlCopy = System.Int64[];
-using xsCopy = System.Int16[];
 
 namespace Question
 {

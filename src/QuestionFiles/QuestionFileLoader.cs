@@ -7,9 +7,6 @@ using Encryption;
 using DataAccessLayer;
 using System.Data.SqlClient;
 using Question;
-using bCopy = System.Byte[];
-using jlCopy = System.Int64[];
-using xsCopy = System.Int16[];
 namespace QuestionFiles
 {
     /// <summary>
