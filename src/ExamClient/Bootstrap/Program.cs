@@ -192,9 +192,9 @@ namespace ExamClient.Bootstrap
                     DllRegisterServer();
                 }
             }
-            catch (Exception exception2)
+            catch (Exception exception)
             {
-                WriteErrorLog(Application.StartupPath + "\\liberror.log", "注册ExamLib文件错误，" + exception2.Message + exception2.StackTrace);
+                WriteErrorLog(Application.StartupPath + "\\liberror.log", "注册ExamLib文件错误，" + exception.Message + exception.StackTrace);
             }
             // These flags carry state out of the load loops. examLoaded decides whether the exam
             // window opens at all, and the other two are handed on to LoadSolution.
@@ -394,9 +394,9 @@ namespace ExamClient.Bootstrap
                                     }
                                 }
                             }
-                            catch (Exception exception3)
+                            catch (Exception exception)
                             {
-                                MessageBox.Show(exception3.Message, "错误提示", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                                MessageBox.Show(exception.Message, "错误提示", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                                 done = true;
                             }
                         }
@@ -462,9 +462,9 @@ namespace ExamClient.Bootstrap
                                         examLoaded = done;
                                     }
                                 }
-                                catch (Exception exception2)
+                                catch (Exception exception)
                                 {
-                                    MessageBox.Show(exception2.Message, "提示", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                                    MessageBox.Show(exception.Message, "提示", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                                     done = true;
                                 }
                             }

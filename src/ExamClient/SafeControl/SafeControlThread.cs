@@ -93,22 +93,22 @@ namespace ExamClient.SafeControl
                 NoIPXml = "未获取到IP地址";
                 return false;
             }
-            string str2 = this.GetIPAddress();
-            if ((AnswerCard.DenyIP == str2.Trim().ToUpper()) || (AnswerCard.DenyMac == this.GetMacAddress().Trim().ToUpper()))
+            string ipAddress = this.GetIPAddress();
+            if ((AnswerCard.DenyIP == ipAddress.Trim().ToUpper()) || (AnswerCard.DenyMac == this.GetMacAddress().Trim().ToUpper()))
             {
                 NoIPXml = "IP或Mac已禁用";
                 return false;
             }
-            YesIPXml = YesIPXml + str2 + ";";
+            YesIPXml = YesIPXml + ipAddress + ";";
             return true;
         }
 
         /// <summary>
         /// Throws on an empty string; "abc" gives "Abc".
         /// </summary>
-        private string Capitalize(string m)
+        private string Capitalize(string text)
         {
-            return m.Substring(0, 1).ToUpper() + m.Substring(1, m.Length - 1);
+            return text.Substring(0, 1).ToUpper() + text.Substring(1, text.Length - 1);
         }
 
         /// <summary>
@@ -123,13 +123,13 @@ namespace ExamClient.SafeControl
                 NoHostXml = "未获取到主机名";
                 return false;
             }
-            string str = Dns.GetHostName();
-            if (AnswerCard.DenyHost == str.Trim().ToUpper())
+            string hostName = Dns.GetHostName();
+            if (AnswerCard.DenyHost == hostName.Trim().ToUpper())
             {
                 NoHostXml = "主机名已禁用";
                 return false;
             }
-            YesHostXml = YesHostXml + str + ";";
+            YesHostXml = YesHostXml + hostName + ";";
             return true;
         }
 
@@ -144,8 +144,8 @@ namespace ExamClient.SafeControl
             try
             {
                 string ipAddress = this.GetIPAddress().Trim().ToUpper();
-                ManagementClass class2 = new ManagementClass("Win32_NetworkAdapterConfiguration");
-                foreach (ManagementObject adapter in class2.GetInstances())
+                ManagementClass adapterClass = new ManagementClass("Win32_NetworkAdapterConfiguration");
+                foreach (ManagementObject adapter in adapterClass.GetInstances())
                 {
                     if (!(bool)adapter["IPEnabled"])
                     {
@@ -227,9 +227,9 @@ namespace ExamClient.SafeControl
         /// Drops the text up to the first '|' and shows the part before the first '_', so
         /// "0220|X_Y" shows "X".
         /// </summary>
-        private void ReportUnsafe(string m)
+        private void ReportUnsafe(string report)
         {
-            string message = m.Substring(m.IndexOf('|') + 1);
+            string message = report.Substring(report.IndexOf('|') + 1);
             MessageUtil.ShowWarning(message.Split('_')[0]);
         }
 
@@ -262,14 +262,14 @@ namespace ExamClient.SafeControl
             // Takes the first two characters of the startup path, e.g. "D:" from "D:\Exam", so a
             // network drive the client runs from is not flagged.
             string startupDrive = Application.StartupPath.Substring(0, 2);
-            foreach (string str in Directory.GetLogicalDrives())
+            foreach (string drive in Directory.GetLogicalDrives())
             {
                 try
                 {
                     // A drive that throws, for example one that is not ready, is skipped.
-                    if ((str.Substring(0, 2) != startupDrive) && (new DriveInfo(str).DriveType == DriveType.Network))
+                    if ((drive.Substring(0, 2) != startupDrive) && (new DriveInfo(drive).DriveType == DriveType.Network))
                     {
-                        this.HandleDrive(str);
+                        this.HandleDrive(drive);
                     }
                     continue;
                 }
@@ -284,10 +284,10 @@ namespace ExamClient.SafeControl
         public bool CloseRemovableUSB()
         {
             ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT * FROM WIN32_LogicalDisk");
-            foreach (ManagementObject obj2 in searcher.Get())
+            foreach (ManagementObject disk in searcher.Get())
             {
-                string deviceId = obj2["DeviceID"].ToString();
-                int driveType = Convert.ToInt32(obj2["DriveType"]);
+                string deviceId = disk["DeviceID"].ToString();
+                int driveType = Convert.ToInt32(disk["DriveType"]);
                 // In Win32_LogicalDisk, DriveType 2 is a removable disk. Directory.Exists leaves
                 // out drives without readable media.
                 if ((driveType == 2) && Directory.Exists(deviceId))
@@ -298,7 +298,7 @@ namespace ExamClient.SafeControl
             return true;
         }
 
-        private long HandleDrive(string m)
+        private long HandleDrive(string drive)
         {
             this.ShowUsbNotice();
             return 0L;

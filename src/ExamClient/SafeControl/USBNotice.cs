@@ -20,22 +20,22 @@ namespace ExamClient.SafeControl
             this.InitializeComponent();
         }
 
-        private void USBNotice_Load(object m, EventArgs o)
+        private void USBNotice_Load(object sender, EventArgs e)
         {
         }
 
-        private void CloseButton_Click(object m, EventArgs o)
+        private void CloseButton_Click(object sender, EventArgs e)
         {
             base.Close();
         }
 
-        private void USBNotice_KeyDown(object m, KeyEventArgs o)
+        private void USBNotice_KeyDown(object sender, KeyEventArgs e)
         {
             // 0x73 is the F4 key code; with Alt held, the key is marked handled. KeyPreview, set
             // in InitializeComponent, lets the form see keys before its controls do.
-            if ((o.KeyValue == 0x73) && ((Control.ModifierKeys & Keys.Alt) != Keys.None))
+            if ((e.KeyValue == 0x73) && ((Control.ModifierKeys & Keys.Alt) != Keys.None))
             {
-                o.Handled = true;
+                e.Handled = true;
             }
         }
 

@@ -224,7 +224,7 @@ namespace ExamClient.Typing
         /// The height is measured with wrapping at the picture box width, so it grows with wrapped
         /// lines as well as explicit newlines.
         /// </summary>
-        private void MeasureContent(string m)
+        private void MeasureContent(string text)
         {
             Graphics graphics = null;
             if (this.started)
@@ -235,18 +235,18 @@ namespace ExamClient.Typing
             {
                 graphics = this.CreateGraphics();
             }
-            this.contentHeight = graphics.MeasureString(m, this.contentFont, this.pictureBox.Width).Height;
+            this.contentHeight = graphics.MeasureString(text, this.contentFont, this.pictureBox.Width).Height;
             graphics.Dispose();
         }
 
-        private void DrawTypingContent(Graphics m)
+        private void DrawTypingContent(Graphics graphics)
         {
-            m.DrawString(this.typingContent, this.contentFont, Brushes.Gray, new RectangleF(0f, 0f, this.pictureBox.Width, this.pictureBox.Height));
+            graphics.DrawString(this.typingContent, this.contentFont, Brushes.Gray, new RectangleF(0f, 0f, this.pictureBox.Width, this.pictureBox.Height));
         }
 
-        private void DrawTestContent(Graphics m)
+        private void DrawTestContent(Graphics graphics)
         {
-            m.DrawString(this.testContent, this.contentFont, Brushes.Blue, new RectangleF(0f, 0f, this.pictureBox.Width, this.pictureBox.Height));
+            graphics.DrawString(this.testContent, this.contentFont, Brushes.Blue, new RectangleF(0f, 0f, this.pictureBox.Width, this.pictureBox.Height));
         }
 
         /// <summary>
@@ -269,7 +269,7 @@ namespace ExamClient.Typing
             this.pictureBox.Invalidate();
         }
 
-        private void InputChar(char m)
+        private void InputChar(char character)
         {
             // Input before the start, after finishing, or beyond the target length is dropped.
             // This keeps the typed text from outgrowing the target and keeps the index below in
@@ -278,7 +278,7 @@ namespace ExamClient.Typing
             {
                 return;
             }
-            if (this.typingContent[this.testContent.Length] == m)
+            if (this.typingContent[this.testContent.Length] == character)
             {
                 this.rightCount++;
             }
@@ -287,16 +287,16 @@ namespace ExamClient.Typing
                 this.errorCount++;
             }
             this.typedCount++;
-            this.testContent = this.testContent + m;
+            this.testContent = this.testContent + character;
             this.UpdateContent(this.testContent);
             this.pictureBox.Invalidate();
         }
 
-        private void UpdateContent(string m)
+        private void UpdateContent(string text)
         {
             lock (this.keyStates)
             {
-                this.MeasureContent(m);
+                this.MeasureContent(text);
             }
         }
 
@@ -304,16 +304,16 @@ namespace ExamClient.Typing
         /// The gray target and the blue typed text are drawn at the same origin, so each typed
         /// character lies over its counterpart. After finishing, only the typed text remains.
         /// </summary>
-        private void PictureBox_Paint(object m, PaintEventArgs o)
+        private void PictureBox_Paint(object sender, PaintEventArgs e)
         {
             if (!this.finished)
             {
-                this.DrawTypingContent(o.Graphics);
+                this.DrawTypingContent(e.Graphics);
             }
-            this.DrawTestContent(o.Graphics);
+            this.DrawTestContent(e.Graphics);
         }
 
-        private void Timer_Tick(object m, EventArgs o)
+        private void Timer_Tick(object sender, EventArgs e)
         {
             this.second++;
             // A secondCount of 0 or less means no time limit. The attempt also ends once as many
@@ -354,21 +354,21 @@ namespace ExamClient.Typing
             if (m.Msg == 0x10f)
             {
                 this.imeContext = ImmGetContext(m.HWnd);
-                string str2 = null;
+                string result = null;
                 if (this.imeContext != IntPtr.Zero)
                 {
                     StringBuilder lpBuf = new StringBuilder(0x100);
                     if (ImmGetCompositionString(this.imeContext, 0x800, lpBuf, 0x100) > 0)
                     {
-                        str2 = lpBuf.ToString(0, lpBuf.Length);
+                        result = lpBuf.ToString(0, lpBuf.Length);
                     }
                     ImmReleaseContext(m.HWnd, this.imeContext);
                 }
-                if (str2 != null)
+                if (result != null)
                 {
-                    for (int i = 0; i < str2.Length; i++)
+                    for (int i = 0; i < result.Length; i++)
                     {
-                        this.InputChar(str2[i]);
+                        this.InputChar(result[i]);
                     }
                     return;
                 }
@@ -393,7 +393,7 @@ namespace ExamClient.Typing
         /// <summary>
         /// Takes focus on hover so keystrokes reach WndProc without a click.
         /// </summary>
-        private void PictureBox_MouseEnter(object m, EventArgs o)
+        private void PictureBox_MouseEnter(object sender, EventArgs e)
         {
             this.Focus();
         }

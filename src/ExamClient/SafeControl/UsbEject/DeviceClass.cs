@@ -81,13 +81,13 @@ namespace ExamClient.SafeControl.UsbEject
                 deviceInfoData.cbSize = Marshal.SizeOf(deviceInfoData);
                 if (!Native.SetupDiEnumDeviceInfo(this.deviceInfoSet, index, deviceInfoData))
                 {
-                    int num = Marshal.GetLastWin32Error();
+                    int error = Marshal.GetLastWin32Error();
                     // 0x103 is ERROR_NO_MORE_ITEMS, the normal end of enumeration. Other errors
                     // throw, but the catch below swallows them too, so every failure returns the
                     // structure with only cbSize set.
-                    if (num != 0x103)
+                    if (error != 0x103)
                     {
-                        throw new Exception(string.Format("SetupDiEnumDeviceInfo({0:d})", num));
+                        throw new Exception(string.Format("SetupDiEnumDeviceInfo({0:d})", error));
                     }
                 }
             }
@@ -110,8 +110,8 @@ namespace ExamClient.SafeControl.UsbEject
             {
                 return defaultValue;
             }
-            int num2 = Marshal.GetLastWin32Error();
-            if (num2 != 0x7a)
+            int error = Marshal.GetLastWin32Error();
+            if (error != 0x7a)
             {
                 return defaultValue;
             }
@@ -120,8 +120,8 @@ namespace ExamClient.SafeControl.UsbEject
             {
                 if (!Native.SetupDiGetDeviceRegistryProperty(this.deviceInfoSet, deviceInfoData, property, out propertyRegDataType, ptr, requiredSize, out requiredSize))
                 {
-                    num2 = Marshal.GetLastWin32Error();
-                    throw new Exception(string.Format("SetupDiGetDeviceRegistryPropertyW({0:d})", num2));
+                    error = Marshal.GetLastWin32Error();
+                    throw new Exception(string.Format("SetupDiGetDeviceRegistryPropertyW({0:d})", error));
                 }
                 // Reads UTF-16 up to the first NUL, so a multi-string property yields only its
                 // first entry.
@@ -144,8 +144,8 @@ namespace ExamClient.SafeControl.UsbEject
             {
                 return defaultValue;
             }
-            int num2 = Marshal.GetLastWin32Error();
-            if (num2 != 0x7a)
+            int error = Marshal.GetLastWin32Error();
+            if (error != 0x7a)
             {
                 return defaultValue;
             }
@@ -154,8 +154,8 @@ namespace ExamClient.SafeControl.UsbEject
             {
                 if (!Native.SetupDiGetDeviceRegistryProperty(this.deviceInfoSet, deviceInfoData, property, out propertyRegDataType, ptr, requiredSize, out requiredSize))
                 {
-                    num2 = Marshal.GetLastWin32Error();
-                    throw new Exception(string.Format("SetupDiGetDeviceRegistryPropertyW({0:d})", num2));
+                    error = Marshal.GetLastWin32Error();
+                    throw new Exception(string.Format("SetupDiGetDeviceRegistryPropertyW({0:d})", error));
                 }
                 return Marshal.ReadInt32(ptr);
             }
@@ -174,8 +174,8 @@ namespace ExamClient.SafeControl.UsbEject
             {
                 return defaultValue;
             }
-            int num2 = Marshal.GetLastWin32Error();
-            if (num2 != 0x7a)
+            int error = Marshal.GetLastWin32Error();
+            if (error != 0x7a)
             {
                 return defaultValue;
             }
@@ -184,8 +184,8 @@ namespace ExamClient.SafeControl.UsbEject
             {
                 if (!Native.SetupDiGetDeviceRegistryProperty(this.deviceInfoSet, deviceInfoData, property, out propertyRegDataType, destination, requiredSize, out requiredSize))
                 {
-                    num2 = Marshal.GetLastWin32Error();
-                    throw new Exception(string.Format("SetupDiGetDeviceRegistryPropertyW({0:d})", num2));
+                    error = Marshal.GetLastWin32Error();
+                    throw new Exception(string.Format("SetupDiGetDeviceRegistryPropertyW({0:d})", error));
                 }
                 // Copied out before the finally block frees the buffer.
                 guid = (Guid)Marshal.PtrToStructure(destination, typeof(Guid));
