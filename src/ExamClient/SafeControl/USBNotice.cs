@@ -31,9 +31,9 @@ namespace ExamClient.SafeControl
 
         private void USBNotice_KeyDown(object sender, KeyEventArgs e)
         {
-            // 0x73 is the F4 key code; with Alt held, the key is marked handled. KeyPreview, set
-            // in InitializeComponent, lets the form see keys before its controls do.
-            if ((e.KeyValue == 0x73) && ((Control.ModifierKeys & Keys.Alt) != Keys.None))
+            // With Alt held, F4 is marked handled. KeyPreview, set in InitializeComponent, lets
+            // the form see keys before its controls do.
+            if ((e.KeyCode == Keys.F4) && ((Control.ModifierKeys & Keys.Alt) != Keys.None))
             {
                 e.Handled = true;
             }

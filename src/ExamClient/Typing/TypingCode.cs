@@ -58,7 +58,7 @@ namespace ExamClient.Typing
             this.rate = 100;
             this.contentFont = new Font("仿宋_GB2312", 15f);
             this.finished = false;
-            this.imeContext = new IntPtr(0);
+            this.imeContext = IntPtr.Zero;
             // Serves as the lock object in UpdateContent, so it must stay non-null and keep the
             // same instance.
             this.keyStates = new KeyState[] { new KeyState(0, 0, 0, 0) };
@@ -211,13 +211,11 @@ namespace ExamClient.Typing
         }
 
         /// <summary>
-        /// new char[1] holds a single '\0', so "ab\0cd" gives "ab"; text without a NUL comes back
-        /// whole.
+        /// "ab\0cd" gives "ab"; text without a NUL comes back whole.
         /// </summary>
         public string ChangeStrB(string str)
         {
-            char[] separator = new char[1];
-            return str.Split(separator)[0];
+            return str.Split('\0')[0];
         }
 
         /// <summary>

@@ -169,7 +169,6 @@ namespace ExamClient.SafeControl.UsbEject
         {
             int propertyRegDataType;
             int requiredSize;
-            Guid guid;
             if (Native.SetupDiGetDeviceRegistryProperty(this.deviceInfoSet, deviceInfoData, property, out propertyRegDataType, IntPtr.Zero, 0, out requiredSize))
             {
                 return defaultValue;
@@ -188,13 +187,12 @@ namespace ExamClient.SafeControl.UsbEject
                     throw new Exception(string.Format("SetupDiGetDeviceRegistryPropertyW({0:d})", error));
                 }
                 // Copied out before the finally block frees the buffer.
-                guid = (Guid)Marshal.PtrToStructure(destination, typeof(Guid));
+                return (Guid)Marshal.PtrToStructure(destination, typeof(Guid));
             }
             finally
             {
                 Marshal.FreeHGlobal(destination);
             }
-            return guid;
         }
     }
 }
